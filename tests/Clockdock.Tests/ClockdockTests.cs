@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.Windows;
-using C_Clockdock;
 using Xunit;
 using AcadApplication = Autodesk.AutoCAD.ApplicationServices.Application;
 
