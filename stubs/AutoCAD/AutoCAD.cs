@@ -112,11 +112,12 @@ namespace Autodesk.AutoCAD.ApplicationServices
         // Runs one command line: "_" and "." before a name are AutoCAD's prefixes, the space ends it.
         public void SendStringToExecute(string command, bool activate, bool wrapUpInactiveDoc, bool echoCommand)
         {
+            string line = command.Trim();
             if (echoCommand)
             {
-                Console.WriteLine("Command: " + command.Trim());
+                Console.WriteLine("Command: " + line);
             }
-            string name = command.Trim().TrimStart('_', '.').ToUpperInvariant();
+            string name = line.TrimStart('_', '.').ToUpperInvariant();
             if (name == "RIBBON" || name == "RIBBONCLOSE")
             {
                 Application.SystemVariables["RIBBONSTATE"] = name == "RIBBON" ? 1 : 0;

@@ -92,9 +92,10 @@ namespace C_Clockdock.Tests
             string path = Environment.GetEnvironmentVariable("PATH");
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             string record = Path.Combine(folder, "args");
+            string rundll32 = Path.Combine(folder, "rundll32.exe");
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "rundll32.exe"), "#!/bin/sh\necho \"$*\" > " + record + ".new\nmv " + record + ".new " + record + "\n");
-            Process.Start("chmod", "+x " + Path.Combine(folder, "rundll32.exe")).WaitForExit();
+            File.WriteAllText(rundll32, "#!/bin/sh\necho \"$*\" > " + record + ".new\nmv " + record + ".new " + record + "\n");
+            Process.Start("chmod", "+x " + rundll32).WaitForExit();
             Control time = new Clockbar().Controls["Uhr"];
             try
             {
