@@ -104,7 +104,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
     public class DocumentCollection
     {
-        public Document MdiActiveDocument { get; } = new Document();
+        // null while no drawing is open.
+        public Document MdiActiveDocument { get; set; } = new Document();
     }
 
     public class Document

@@ -80,10 +80,24 @@ namespace C_Clockdock.Tests
         }
 
         [Fact]
-        public void RibbonButtonStartsUncheckedWhenTheRibbonIsClosed()
+        public void RibbonButtonStartsUncheckedWhenTheRibbonIsClosedAndStaysSoWithNoDrawingOpen()
         {
             SetRibbonState("_ribbonclose ");
-            Assert.False(NewRibbonButton().Checked);
+            RadioButton button = NewRibbonButton();
+            Assert.False(button.Checked);
+
+            Autodesk.AutoCAD.ApplicationServices.Document document = AcadApplication.DocumentManager.MdiActiveDocument;
+            try
+            {
+                AcadApplication.DocumentManager.MdiActiveDocument = null;
+                button.PerformClick();
+                Assert.Equal("0", AcadApplication.GetSystemVariable("RIBBONSTATE").ToString());
+                Assert.False(button.Checked);
+            }
+            finally
+            {
+                AcadApplication.DocumentManager.MdiActiveDocument = document;
+            }
         }
 
         [Fact]

@@ -139,6 +139,12 @@ namespace C_Clockdock
            
                 doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
                 
+                if (doc == null)
+                {
+                    Ribonoff_Start(sender, e);
+                    return;
+                }
+
                 object value = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("Ribbonstate");
 
                 string v1 = "1";
