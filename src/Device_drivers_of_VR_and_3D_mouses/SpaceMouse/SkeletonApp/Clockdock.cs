@@ -42,7 +42,7 @@ namespace C_Clockdock
             this.Button_Ribonoff = new System.Windows.Forms.RadioButton();
             this.SuspendLayout();
             // Uhr
-            this.Uhr.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.Uhr.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             this.Uhr.AutoSize = true;
             this.Uhr.BackColor = System.Drawing.Color.Transparent;
             this.Uhr.Font = new System.Drawing.Font("Century Gothic", 11.25F);
@@ -58,7 +58,7 @@ namespace C_Clockdock
             this.Uhrzeit.Enabled = true;
             this.Uhrzeit.Tick += new System.EventHandler(this.Uhr_Tick1);
             // TagX
-            this.TagX.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.TagX.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             this.TagX.AutoSize = true;
             this.TagX.BackColor = System.Drawing.Color.Transparent;
             this.TagX.Font = new System.Drawing.Font("Century Gothic", 8.25F);
@@ -71,7 +71,7 @@ namespace C_Clockdock
             this.TagX.TextAlign = System.Drawing.ContentAlignment.TopCenter;
             this.TagX.UseCompatibleTextRendering = true;
             // Button_Ribonoff
-            this.Button_Ribonoff.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.Button_Ribonoff.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             this.Button_Ribonoff.Appearance = System.Windows.Forms.Appearance.Button;
             this.Button_Ribonoff.AutoSize = true;
             this.Button_Ribonoff.BackColor = System.Drawing.Color.Transparent;
