@@ -120,9 +120,7 @@ namespace C_Clockdock
             
             object value = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("Ribbonstate");
 
-            string v1 = "1";
-
-            if (value.ToString() == v1)
+            if (value.ToString() == "1")
             {                          
                  Button_Ribonoff.Checked = true;                
             }
@@ -135,9 +133,7 @@ namespace C_Clockdock
 
         private void Ribonoff_Click(object sender, System.EventArgs e)
         {       
-            Document doc = null;
-           
-                doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
+                Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
                 
                 if (doc == null)
                 {
@@ -147,9 +143,7 @@ namespace C_Clockdock
 
                 object value = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("Ribbonstate");
 
-                string v1 = "1";
-
-                if (value.ToString() == v1)
+                if (value.ToString() == "1")
                 {
                     doc.SendStringToExecute("_ribbonclose ", false, false, true);
                     Button_Ribonoff.Checked = false;                
