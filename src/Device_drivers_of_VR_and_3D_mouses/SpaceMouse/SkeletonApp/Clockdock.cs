@@ -56,7 +56,7 @@ namespace C_Clockdock
             this.Uhr.Click += new System.EventHandler(this.Kalender);
             // Uhrzeit
             this.Uhrzeit.Enabled = true;
-            this.Uhrzeit.Tick += new System.EventHandler(this.Uhr_Tick1);
+            this.Uhrzeit.Tick += new System.EventHandler(this.Uhrzeit_Tick);
             // TagX
             this.TagX.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             this.TagX.AutoSize = true;
@@ -108,7 +108,7 @@ namespace C_Clockdock
             this.PerformLayout();
         }
 
-        private void Uhr_Tick1(object sender, EventArgs e)
+        private void Uhrzeit_Tick(object sender, EventArgs e)
         {
 
             TagX.Text = string.Format("{0:ddd}", System.DateTime.Now);
